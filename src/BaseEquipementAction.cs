@@ -55,4 +55,5 @@ public enum AllEquipementAction
     , TempeteSable
     , Totem
     , Shield
+    , Choix
 }

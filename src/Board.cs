@@ -354,7 +354,7 @@ public class Board : MonoBehaviour
                 CardEquipementStat Equipement = this.CardPlaceEquipement[x].GetComponent<CardEquipementStat>();
 
 
-                if (Equipement.Base.Stat == BaseEquipementStats.StatEquipement.Attack)
+                if (Equipement.Base.Stat == StatUpgrade.Attack)
                 {
                     Mob.Base.AttackBonusEquipement = Equipement.Base.StatValue;
 

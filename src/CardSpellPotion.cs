@@ -183,7 +183,7 @@ public class CardSpellPotion : MonoBehaviour
     void Start()
     {
         // Instant potions have no duration, so their duration display is hidden.
-        if (Base.TypePotion == BaseSpellPotion.TargetPotion.instant)
+        if (Base.TypePotion == AllTypePotion.Instant)
         {
             DurationUI.SetActive(false);
         }
@@ -202,7 +202,7 @@ public class CardSpellPotion : MonoBehaviour
         // Looked up at runtime, so it does not need to be assigned in the inspector.
         MyManager = FindObjectOfType<Manager>();
 
-        if (Base.TypePotion == BaseSpellPotion.TargetPotion.instant)
+        if (Base.TypePotion == AllTypePotion.Instant)
         {
             // An instant potion cannot buy extra duration either, so its button and stat are
             // hidden as well.
