@@ -1,0 +1,46 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test runs the game in a fresh temporary folder holding the start's data files, through
+/// the start's own scene builders and typed commands, and fails on any error the game printed.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    readonly string home = Directory.GetCurrentDirectory();
+    protected readonly string Folder = Path.Combine(Path.GetTempPath(), "cardgame-" + Guid.NewGuid().ToString("N"));
+
+    protected GameTest()
+    {
+        Directory.CreateDirectory(Folder);
+        foreach (var file in new[] { "cards.json", "CardsSavePossessions.txt" })
+            File.Copy(Path.Combine(AppContext.BaseDirectory, file), Path.Combine(Folder, file));
+        Directory.SetCurrentDirectory(Folder);
+        Engine.Reset();
+        foreach (var f in typeof(global).GetFields(BindingFlags.Static | BindingFlags.Public))
+            if (f.Name != nameof(global.AllCardsPrefabs)) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+        global.AllCardsPrefabs.Clear();
+        UnityEngine.Random.InitState(7);
+    }
+
+    protected static void Start(string scene) => Program.Start(scene);
+
+    protected static void Run(params string[] lines)
+    {
+        foreach (var line in lines) Program.Run(line);
+    }
+
+    protected static T Get<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
+
+    public void Dispose()
+    {
+        Directory.SetCurrentDirectory(home);
+        Directory.Delete(Folder, true);
+        Assert.Empty(Engine.Errors);
+    }
+}
