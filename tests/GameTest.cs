@@ -13,6 +13,9 @@ using Xunit;
 public abstract class GameTest : IDisposable
 {
     readonly string home = Directory.GetCurrentDirectory();
+    readonly TextWriter console = Console.Out;
+    /// <summary>What the game and the host printed.</summary>
+    protected readonly StringWriter Output = new StringWriter();
     protected readonly string Folder = Path.Combine(Path.GetTempPath(), "cardgame-" + Guid.NewGuid().ToString("N"));
 
     protected GameTest()
@@ -21,6 +24,7 @@ public abstract class GameTest : IDisposable
         foreach (var file in new[] { "cards.json", "CardsSavePossessions.txt" })
             File.Copy(Path.Combine(AppContext.BaseDirectory, file), Path.Combine(Folder, file));
         Directory.SetCurrentDirectory(Folder);
+        Console.SetOut(Output);
         Engine.Reset();
         foreach (var f in typeof(global).GetFields(BindingFlags.Static | BindingFlags.Public))
             if (f.Name != nameof(global.AllCardsPrefabs)) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
@@ -39,6 +43,7 @@ public abstract class GameTest : IDisposable
 
     public void Dispose()
     {
+        Console.SetOut(console);
         Directory.SetCurrentDirectory(home);
         Directory.Delete(Folder, true);
         Assert.Empty(Engine.Errors);
