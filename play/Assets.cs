@@ -75,7 +75,6 @@ public static class Assets
 
         var potion = Prefab<CardSpellPotion>("CardSpellPotion");
         foreach (var shown in new[] { potion.DurationUI, potion.ButtonUpDuration, potion.StatDuration, potion.ButtonUpPower }) shown.SetActive(true);
-        potion.DurationValueUI.transform.SetParent(potion.DurationUI.transform);
 
         Prefab<CardTerrain>("CardTerrain");
         Prefab<InfoButton>("InfoButton", "theCard");

@@ -37,7 +37,8 @@ public static class Program
         {
             if (words[0] == "key") Engine.PressKey(Enum.Parse<KeyCode>(words[1]));
             else if (words[0] == "wait") Engine.RunSeconds(float.Parse(words[1], CultureInfo.InvariantCulture));
-            else if (words[0] == "show") Show(words.Length > 1 ? Find(words[1]) : null);
+            else if (words[0] == "show" && words.Length > 1) Show(Find(words[1]) ?? throw new ArgumentException("no active object " + words[1]));
+            else if (words[0] == "show") Show(null);
             else if (words.Length >= 2) Act(words);
         }
         catch (Exception e) when (!(e is TargetInvocationException))
@@ -90,7 +91,7 @@ public static class Program
     /// <summary>
     /// Prints the active objects (all, or under one) one line each: id, name, tag, place, and what
     /// a person would read on it. A child with nothing under it and no script of the game is read
-    /// on its parent's line, as Field=value.
+    /// on its parent's line, as Field=value, or as its bare name when it is a plain shown part.
     /// </summary>
     static void Show(GameObject root)
     {
@@ -112,6 +113,7 @@ public static class Program
             string value = Read(c.gameObject);
             if ((c.localScale - new Vector3(1, 1, 1)).magnitude > 0.01f) value += $" scale {c.localScale}";
             if (value != "") line += $" {c.name}={value.Trim()}";
+            else if (c.gameObject.GetComponents<Component>().Length == 1) line += " " + c.name;
         }
         Console.WriteLine(line);
         foreach (var c in children.Where(c => OwnLine(c.gameObject))) Print(c.gameObject, depth + 1);

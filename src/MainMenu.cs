@@ -68,8 +68,9 @@ public class MainMenu : MonoBehaviour
 
         if (creationOfFile)
         {
-            // Writes the single default entry as a name and a number, separated by a comma.
-            File.WriteAllText("AllDecks.txt", "Deck 0," + "0");
+            // Writes the single default entry as a name and a number, separated by a comma, and
+            // ends its line so that a deck created later is appended on a line of its own.
+            File.WriteAllText("AllDecks.txt", "Deck 0," + "0" + System.Environment.NewLine);
 
         }
 

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -40,6 +42,15 @@ public abstract class GameTest : IDisposable
     }
 
     protected static T Get<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
+
+    /// <summary>The first active card with that tag whose data asset has that name.</summary>
+    protected static GameObject Card(string name, string tag) => Cards(name, tag).First();
+
+    protected static IEnumerable<GameObject> Cards(string name, string tag) => Engine.Objects.Where(o => o.CompareTag(tag) && o.activeInHierarchy
+        && o.GetComponents<MonoBehaviour>().Any(c => c.GetType().GetField("Base")?.GetValue(c) is ScriptableObject b && b.name.StartsWith(name)));
+
+    /// <summary>Types the command on that object: a click or a button.</summary>
+    protected static void Click(GameObject o, string command) => Run($"#{o.id} {command}");
 
     public void Dispose()
     {
