@@ -568,8 +568,8 @@ public class Manager : MonoBehaviour
                 if (CEAT.Base.EquipementAction == AllEquipementAction.Shield)
                 {
 
-                    // The shield and choice abilities become usable again once per turn change of
-                    // their owner's opponent.
+                    // The shield, the TNT cannon and the choice abilities become usable again at
+                    // the end of their owner's turn.
                     CEAT.PassifActifAvaible = true;
 
                     if (Boards[DeckEnemy].CardPlaceMob[CEAT.BoardPosition])
@@ -589,7 +589,7 @@ public class Manager : MonoBehaviour
                     dmgsNeedDealNotPercing += CEAT.Base.CostActivation;
 
                 }
-                else if (CEAT.Base.EquipementAction == AllEquipementAction.Choix)
+                else if (CEAT.Base.EquipementAction == AllEquipementAction.Choix || CEAT.Base.EquipementAction == AllEquipementAction.CanonTnt)
                 {
 
                     CEAT.PassifActifAvaible = true;

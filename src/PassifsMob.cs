@@ -46,13 +46,16 @@ public class PassifsMob : MonoBehaviour
                 else
                 {
                     // The transformation happens only when the last spell played was Thunder; the
-                    // new health is raised by that spell's power minus the new armor total.
-                    if (global.LastCardSelectCardSpellBasic != null && global.LastCardSelectCardSpellBasic.Base.TypeSpell == AllSpellBasic.Thunder)
+                    // new health is raised by that spell's power minus the new armor total. The
+                    // spell card is already destroyed when its hit lands, so the reference is
+                    // checked as a plain object rather than with Unity's null.
+                    if ((object)global.LastCardSelectCardSpellBasic != null && global.LastCardSelectCardSpellBasic.Base.TypeSpell == AllSpellBasic.Thunder)
                     {
                         // The upgrade asset is instantiated so the changes made to this creature's
                         // stats do not touch the shared asset.
                         MyScript.Base = Instantiate(MyScript.Base.Upgrade);
                         MyScript.Reset();
+                        TypeOfMob = MyScript.Base.Mob;
                         MyScript.Base.HealthValue += global.LastCardSelectCardSpellBasic.Base.Power - MyScript.Base.ArmorTotal;
                         MyScript.MyBoard.UpdateStatsEquipementMobs();
                         global.CardSelectCardSpellBasic = null;
@@ -202,13 +205,17 @@ public class PassifsMob : MonoBehaviour
                     c1.MyDeck = MyScript.MyDeck;
                     c1.OwnerCard = MyScript.OwnerCard;
                     c1.MyBoard = MyScript.MyBoard;
-                    // New slimes are placed at the selected stat equipment's transform and receive
-                    // this creature's BoardPosition.
-                    g1.transform.position = global.CardSelectCardEquipementStat.transform.position;
-                    g1.transform.eulerAngles = global.CardSelectCardEquipementStat.transform.eulerAngles;
+                    // New slimes get the small slime's data and stand in the free slot beside this
+                    // one: the slot this creature is being placed on (FuturPosition) moved 2.2 along
+                    // the row, mirrored for the second player as on the board.
+                    c1.Base = Instantiate(SmallSlime as BaseMob);
+                    g1.transform.position = MyScript.FuturPosition - new Vector3(MyScript.OwnerCard == 1 ? 2.2f : -2.2f, 0, 0);
+                    g1.transform.eulerAngles = MyScript.FuturRotation;
                     g1.tag = "CardPlace";
-                    c1.BoardPosition = MyScript.BoardPosition;
+                    c1.BoardPosition = MyScript.BoardPosition - 1;
                     c1.SaveTransform();
+                    MyScript.MyBoard.CardPlaceMob[c1.BoardPosition] = g1;
+                    MyScript.MyBoard.NbCardPlaceMob++;
                 }
                 if (g2)
                 {
@@ -216,11 +223,14 @@ public class PassifsMob : MonoBehaviour
                     c2.MyDeck = MyScript.MyDeck;
                     c2.OwnerCard = MyScript.OwnerCard;
                     c2.MyBoard = MyScript.MyBoard;
-                    g2.transform.position = global.CardSelectCardEquipementStat.transform.position;
-                    g2.transform.eulerAngles = global.CardSelectCardEquipementStat.transform.eulerAngles;
+                    c2.Base = Instantiate(SmallSlime as BaseMob);
+                    g2.transform.position = MyScript.FuturPosition + new Vector3(MyScript.OwnerCard == 1 ? 2.2f : -2.2f, 0, 0);
+                    g2.transform.eulerAngles = MyScript.FuturRotation;
                     g2.tag = "CardPlace";
-                    c2.BoardPosition = MyScript.BoardPosition;
+                    c2.BoardPosition = MyScript.BoardPosition + 1;
                     c2.SaveTransform();
+                    MyScript.MyBoard.CardPlaceMob[c2.BoardPosition] = g2;
+                    MyScript.MyBoard.NbCardPlaceMob++;
                 }
 
                 break;
@@ -269,6 +279,7 @@ public class PassifsMob : MonoBehaviour
                         {
                             MyScript.Base = Instantiate(MyScript.Base.Upgrade);
                             MyScript.Reset();
+                            TypeOfMob = MyScript.Base.Mob;
                             MyScript.MyBoard.UpdateStatsEquipementMobs();
                         }
                     }

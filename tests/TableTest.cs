@@ -49,6 +49,26 @@ public abstract class TableTest : GameTest
         return mob.GetComponent<CardMob>();
     }
 
+    /// <summary>Gives the equipment, enough gigots, and places it from the hand on that slot.</summary>
+    protected static GameObject Equip(int player, string card, int slot)
+    {
+        var equipment = Give(player, card);
+        Gigots(player, 10);
+        Click(equipment, "SelectCard");
+        Run($"Board{player} PlaceACardEquipement {slot}", "wait 2.1");
+        return equipment;
+    }
+
+    /// <summary>Gives the card, enough gigots, selects it and clicks the target; the spell has run after the wait.</summary>
+    protected static void Cast(int player, string card, GameObject target, string click = "SelectCard", float wait = 2.5f)
+    {
+        var spell = Give(player, card);
+        Gigots(player, 10);
+        Click(spell, "SelectCard");
+        Click(target, click);
+        Run("wait " + wait.ToString(System.Globalization.CultureInfo.InvariantCulture));
+    }
+
     protected static void EndTurn() => Run("Manager EndTurnTrigger", "wait 2");
 
     /// <summary>Opens the creature's menu, presses attack, then clicks the target.</summary>
