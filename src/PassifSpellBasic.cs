@@ -131,9 +131,7 @@ public class PassifSpellBasic : MonoBehaviour
                 Card.ObjecSpellSummon(new Vector3(Card.MyBoard.IndicationPlayer.transform.position.x, 1, Card.MyBoard.IndicationPlayer.transform.position.z), null, 0);
                 yield return new WaitForSeconds(1.6f);
                 int power = Card.Base.Power;
-                // This reads BaseTerrain from the terrain object, where the other terrain checks
-                // read CardTerrain.Base.
-                if (Card.MyBoard.CardPlaceTerrain != null && Card.MyBoard.CardPlaceTerrain.GetComponent<BaseTerrain>().ElementCard == Elements.Ocean)
+                if (Card.MyBoard.CardPlaceTerrain != null && Card.MyBoard.CardPlaceTerrain.GetComponent<CardTerrain>().Base.ElementCard == Elements.Ocean)
                 {
                     // An Ocean terrain adds 1; with Power 2 each allied creature gains 3 base
                     // attack.
@@ -218,7 +216,7 @@ public class PassifSpellBasic : MonoBehaviour
                 yield return new WaitForSeconds(1.6f);
                 int armor = Card.Base.Power;
                 // An Overworld terrain adds 1 armor to the targeted creature.
-                if ( Card.MyBoard.CardPlaceTerrain != null && Card.MyBoard.CardPlaceTerrain.GetComponent<BaseTerrain>().ElementCard == Elements.Overworld)
+                if ( Card.MyBoard.CardPlaceTerrain != null && Card.MyBoard.CardPlaceTerrain.GetComponent<CardTerrain>().Base.ElementCard == Elements.Overworld)
                 {
                     armor++;
                 }
