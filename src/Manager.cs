@@ -412,7 +412,8 @@ public class Manager : MonoBehaviour
             if (Decks[DeckSelf].FireTime > 0)
             {
 
-                Decks[DeckSelf].nbDamageTaken += Decks[DeckSelf].PoisonPower;
+                // Fire deals 1 a turn, as it does to a creature; a player has no fire power.
+                Decks[DeckSelf].nbDamageTaken += 1;
 
 
                 Decks[DeckSelf].FireTime--;
