@@ -84,6 +84,7 @@ public static class Assets
         {
             var spell = Prefab<ObjectSpell>(flying ? "ObjectSpellFlying" : "ObjectSpell");
             spell.ShouldMoveFoward = flying;
+            spell.Speed = flying ? 5 : 0;
             spell.ShouldDestroyOnHit = true;
             spell.rg.constraints = RigidbodyConstraints.FreezeAll;
         }
