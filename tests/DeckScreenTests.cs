@@ -146,7 +146,7 @@ public class DeckScreenTests : GameTest
     {
         OpenDeckScreen();
         var offer = Get<Shop>().AllCardTableLeft.GetChild(0).gameObject;
-        var bought = (ScriptableObject)offer.GetComponents<MonoBehaviour>().Select(c => c.GetType().GetField("Base")?.GetValue(c)).First(b => b != null);
+        var bought = BaseOf(offer);
         global.Money = 3;
         Click(offer, "SelectCard");
         Assert.Equal(1, global.Money);
@@ -159,7 +159,7 @@ public class DeckScreenTests : GameTest
         Assert.Contains(bought + ",3", File.ReadAllLines("CardsSavePossessions.txt"));
         Start("DeckConst");
         while (!Cards(bought.name, "CardPossession").Any()) Run("Creation NextPage");
-        Assert.Equal("3", Owned(Cards(bought.name, "CardPossession").First(c => c.GetComponents<MonoBehaviour>().Any(m => m.GetType().GetField("Base")?.GetValue(m) == (object)bought))));
+        Assert.Equal("3", Owned(Cards(bought.name, "CardPossession").First(c => BaseOf(c) == bought)));
     }
 
     [Fact]

@@ -47,7 +47,11 @@ public abstract class GameTest : IDisposable
     protected static GameObject Card(string name, string tag) => Cards(name, tag).First();
 
     protected static IEnumerable<GameObject> Cards(string name, string tag) => Engine.Objects.Where(o => o.CompareTag(tag) && o.activeInHierarchy
-        && o.GetComponents<MonoBehaviour>().Any(c => c.GetType().GetField("Base")?.GetValue(c) is ScriptableObject b && b.name.StartsWith(name)));
+        && BaseOf(o)?.name.StartsWith(name) == true);
+
+    /// <summary>The data asset of the card's script (its Base), or null.</summary>
+    protected static ScriptableObject BaseOf(GameObject card) => card.GetComponents<MonoBehaviour>()
+        .Select(c => c.GetType().GetField("Base")?.GetValue(c)).OfType<ScriptableObject>().FirstOrDefault();
 
     /// <summary>Types the command on that object: a click or a button.</summary>
     protected static void Click(GameObject o, string command) => Run($"#{o.id} {command}");

@@ -4,8 +4,7 @@ using Xunit;
 
 public class PassiveTests : TableTest
 {
-    static string[] HandNames(int player) => Deck(player).CardInHand.Select(t => t.gameObject.GetComponents<MonoBehaviour>()
-        .Select(c => c.GetType().GetField("Base")?.GetValue(c)).OfType<ScriptableObject>().First().name).ToArray();
+    static string[] HandNames(int player) => Deck(player).CardInHand.Select(t => BaseOf(t.gameObject).name).ToArray();
 
     [Fact]
     public void ZombieAndHuskStarveTheEnemyWhenTheyHitThePlayer()
@@ -22,9 +21,7 @@ public class PassiveTests : TableTest
     {
         StartGame();
         var zombie = Place(1, "Zombie", 0);
-        var nether = Give(1, "Nether");
-        Click(nether, "SelectCard");
-        Run("Board1 PlaceACardTerrain", "wait 2.1");
+        PlaceTerrain(1, "Nether");
         EndTurn(); EndTurn();
         EndTurn(); EndTurn();
         Assert.Equal("ZOMBIE", zombie.Base.NameText);

@@ -95,9 +95,7 @@ public class SpellTests : TableTest
         EndTurn();
         var golem = Place(2, "Golem", 0);
         var sword = Equip(2, "Epee", 1);
-        var terrain = Give(2, "Ocean");
-        Click(terrain, "SelectCard");
-        Run("Board2 PlaceACardTerrain", "wait 2.1");
+        var terrain = PlaceTerrain(2, "Ocean");
         EndTurn();
         var mine = Place(1, "Villager", 0);
         var voidCard = Give(1, "Void");
@@ -127,15 +125,12 @@ public class SpellTests : TableTest
     public void APortalDestroysATerrainAndTheBackgroundGoesBackToNone()
     {
         StartGame();
-        var terrain = Give(1, "Nether");
-        Click(terrain, "SelectCard");
-        Run("Board1 PlaceACardTerrain", "wait 2.1");
-        var background = (UnityEngine.UI.Image)typeof(Board).GetField("TerrainImage", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Board(1));
-        Assert.Equal("Nether", background.sprite.name);
+        var terrain = PlaceTerrain(1, "Nether");
+        Assert.Equal("Nether", Background(1));
         Cast(1, "Portal", terrain, wait: 4);
         Assert.False(terrain);
         Assert.True(Board(1).CardPlaceTerrain == null);
-        Assert.Equal("None", background.sprite.name);
+        Assert.Equal("None", Background(1));
     }
 
     [Fact]

@@ -39,25 +39,25 @@ public abstract class TableTest : GameTest
         Deck(player).UpdateCanBePlayedHand();
     }
 
-    /// <summary>Gives the card, enough gigots, and places it from the hand on that slot.</summary>
-    protected static CardMob Place(int player, string card, int slot)
+    /// <summary>Gives the card and enough gigots, selects it, and types the board command that puts it down.</summary>
+    static GameObject FromHand(int player, string card, string place)
     {
-        var mob = Give(player, card);
+        var placed = Give(player, card);
         Gigots(player, 10);
-        Click(mob, "SelectCard");
-        Run($"Board{player} PlaceACardMob {slot}", "wait 2.1");
-        return mob.GetComponent<CardMob>();
+        Click(placed, "SelectCard");
+        Run($"Board{player} {place}", "wait 2.1");
+        return placed;
     }
 
-    /// <summary>Gives the equipment, enough gigots, and places it from the hand on that slot.</summary>
-    protected static GameObject Equip(int player, string card, int slot)
-    {
-        var equipment = Give(player, card);
-        Gigots(player, 10);
-        Click(equipment, "SelectCard");
-        Run($"Board{player} PlaceACardEquipement {slot}", "wait 2.1");
-        return equipment;
-    }
+    protected static CardMob Place(int player, string card, int slot) => FromHand(player, card, $"PlaceACardMob {slot}").GetComponent<CardMob>();
+
+    protected static GameObject Equip(int player, string card, int slot) => FromHand(player, card, $"PlaceACardEquipement {slot}");
+
+    protected static GameObject PlaceTerrain(int player, string terrain) => FromHand(player, terrain, "PlaceACardTerrain");
+
+    /// <summary>The sprite name of the board's background image.</summary>
+    protected static string Background(int player) => ((UnityEngine.UI.Image)typeof(Board)
+        .GetField("TerrainImage", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Board(player))).sprite?.name;
 
     /// <summary>Gives the card, enough gigots, selects it and clicks the target; the spell has run after the wait.</summary>
     protected static void Cast(int player, string card, GameObject target, string click = "SelectCard", float wait = 2.5f)

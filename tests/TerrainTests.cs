@@ -1,13 +1,10 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 public class TerrainTests : TableTest
 {
-    static string Background(int player) => ((UnityEngine.UI.Image)typeof(Board)
-        .GetField("TerrainImage", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Board(player))).sprite?.name;
-
-    static GameObject PlaceTerrain(int player, string terrain)
+    // Selects the terrain and clicks the board, without waiting, to look at the change as it goes.
+    static GameObject StartPlacingTerrain(int player, string terrain)
     {
         var card = Give(player, terrain);
         Gigots(player, 5);
@@ -20,14 +17,14 @@ public class TerrainTests : TableTest
     public void ATerrainReplacesTheOldOneAndTheBackgroundChangesAfterTwoSeconds()
     {
         StartGame();
-        var overworld = PlaceTerrain(1, "Overworld");
+        var overworld = StartPlacingTerrain(1, "Overworld");
         Assert.Same(overworld, Board(1).CardPlaceTerrain);
         Assert.Equal(4, Deck(1).GigotsTotal);
         Assert.False(Deck(1).CanPlayACard);
         Run("wait 2");
         Assert.Equal("Overworld", Background(1));
         Assert.True(Deck(1).CanPlayACard);
-        var nether = PlaceTerrain(1, "Nether");
+        var nether = StartPlacingTerrain(1, "Nether");
         Run("wait 1");
         Assert.True(overworld);
         Assert.Equal("Overworld", Background(1));
@@ -46,19 +43,15 @@ public class TerrainTests : TableTest
         EndTurn();
         var mine = Place(1, "Villager", 0);
         PlaceTerrain(1, "Nether");
-        Run("wait 2.1");
         Cast(1, "FireBall", enemy.gameObject);
         Assert.Equal(5, enemy.Base.HealthValue);
         PlaceTerrain(1, "Ocean");
-        Run("wait 2.1");
         Cast(1, "Rain", Deck(1).gameObject, "ClickPlayerTrigger");
         Assert.Equal(3, mine.Base.AttackTotal);
         PlaceTerrain(1, "Overworld");
-        Run("wait 2.1");
         Cast(1, "WallPlanks", mine.gameObject);
         Assert.Equal(3, mine.Base.ProtectionValue);
         PlaceTerrain(1, "End");
-        Run("wait 2.1");
         int hand = Deck(1).CardInHand.Count;
         Cast(1, "BrewingStand", Deck(1).gameObject, "ClickPlayerTrigger", 3);
         Assert.Equal(hand + 3, Deck(1).CardInHand.Count);
