@@ -106,18 +106,20 @@ public static class Program
         var children = Enumerable.Range(0, t.childCount).Select(t.GetChild).Where(c => c.gameObject.activeSelf).ToList();
         var line = $"{new string(' ', depth * 2)}#{o.id} {o.name}" + (o.tag != "Untagged" ? $" [{o.tag}]" : "") + $" pos {t.position}";
         if (t.eulerAngles.magnitude > 0.01f) line += $" rot {t.eulerAngles}";
-        if ((t.localScale - new Vector3(1, 1, 1)).magnitude > 0.01f) line += $" scale {t.localScale}";
+        if (Scaled(t)) line += $" scale {t.localScale}";
         line += Read(o);
         foreach (var c in children.Where(c => !OwnLine(c.gameObject)))
         {
             string value = Read(c.gameObject);
-            if ((c.localScale - new Vector3(1, 1, 1)).magnitude > 0.01f) value += $" scale {c.localScale}";
+            if (Scaled(c)) value += $" scale {c.localScale}";
             if (value != "") line += $" {c.name}={value.Trim()}";
             else if (c.gameObject.GetComponents<Component>().Length == 1) line += " " + c.name;
         }
         Console.WriteLine(line);
         foreach (var c in children.Where(c => OwnLine(c.gameObject))) Print(c.gameObject, depth + 1);
     }
+
+    static bool Scaled(Transform t) => (t.localScale - new Vector3(1, 1, 1)).magnitude > 0.01f;
 
     static bool OwnLine(GameObject o) => Enumerable.Range(0, o.transform.childCount).Any(i => o.transform.GetChild(i).gameObject.activeSelf)
         || o.GetComponents<MonoBehaviour>().Any(c => c.GetType().Assembly != typeof(Text).Assembly);

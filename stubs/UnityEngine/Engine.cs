@@ -85,8 +85,10 @@ namespace UnityEngine
                 c.started = true;
                 Send(c, "Start");
             }
-            foreach (var c in Live()) if (c.started && c.gameObject.activeInHierarchy) Send(c, "FixedUpdate");
-            foreach (var c in Live()) if (c.started && c.gameObject.activeInHierarchy) Send(c, "Update");
+            // Only started scripts update, so one list serves both passes.
+            var started = Live().Where(c => c.started).ToList();
+            foreach (var c in started) if (c.gameObject.activeInHierarchy) Send(c, "FixedUpdate");
+            foreach (var c in started) if (c.gameObject.activeInHierarchy) Send(c, "Update");
             foreach (var r in routines.ToList())
             {
                 if (!r.owner) routines.Remove(r);
