@@ -354,13 +354,16 @@ public class Board : MonoBehaviour
                 CardEquipementStat Equipement = this.CardPlaceEquipement[x].GetComponent<CardEquipementStat>();
 
 
+                // While an Elder Guardian's timer runs, the equipment gives no bonus.
+                int Bonus = (EquipmentDisabledTimer > 0) ? 0 : Equipement.Base.StatValue;
+
                 if (Equipement.Base.Stat == StatUpgrade.Attack)
                 {
-                    Mob.Base.AttackBonusEquipement = Equipement.Base.StatValue;
+                    Mob.Base.AttackBonusEquipement = Bonus;
 
                     // The match is on the instance name, including the "(Clone)" suffix that Unity
                     // adds when it instantiates. A renamed asset stops getting the extra point.
-                    if (Equipement.Base.name == "8 Trident(Clone)" && Mob.Base.Mob == AllMob.Drowned)
+                    if (Equipement.Base.name == "8 Trident(Clone)" && Mob.Base.Mob == AllMob.Drowned && EquipmentDisabledTimer == 0)
                     {
                         Mob.Base.AttackBonusEquipement++;
                     }
@@ -376,7 +379,7 @@ public class Board : MonoBehaviour
 				}
 				else
 				{
-					Mob.Base.ArmorBonusEquipement = Equipement.Base.StatValue;
+					Mob.Base.ArmorBonusEquipement = Bonus;
 					// Any stat other than Attack is treated as armor.
 					Mob.Base.ArmorTotal = Mob.Base.ArmorValue + Mob.Base.ArmorBonusEquipement + Mob.Base.ArmorBonusPotion - Mob.Base.ArmorMalus;
                     if (Mob.Base.ArmorTotal < 0)

@@ -735,6 +735,9 @@ public class CardMob : MonoBehaviour
                 {
                     // Damage is taken from the attacker's current total, and the defender's
                     // coroutine starts first so its 0.5 s delay lines up with the attacker's dive.
+                    // A player clicked earlier is no target here: a null DeckSelect tells the
+                    // attacker's passive that it hit a creature.
+                    @global.DeckSelect = null;
                     ReceiverAttackTrigger(@global.CardSelectCardMob.Base.AttackTotal, ((@global.CardSelectCardMob.Base.Mob == AllMob.Vex) ? true : false));
                     @global.CardSelectCardMob.SenderAttackTrigger(transform.position);
                     return;

@@ -554,6 +554,16 @@ public class Manager : MonoBehaviour
 
         }
 
+        // An Elder Guardian's lock on a board's equipment counts down at each turn change; when it
+        // ends, the equipment bonuses come back.
+        foreach (Board B in Boards)
+        {
+            if (B.EquipmentDisabledTimer > 0 && --B.EquipmentDisabledTimer == 0)
+            {
+                B.UpdateStatsEquipementMobs();
+            }
+        }
+
         // Sand-storm damage is gathered from the ending player's equipment and then dealt to every
         // creature of the new player.
         dmgsNeedDealNotPercing = 0;

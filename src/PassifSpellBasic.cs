@@ -163,7 +163,9 @@ public class PassifSpellBasic : MonoBehaviour
                 {
                     Card.ObjecSpellSummon(new Vector3(global.CardSelectCardMob.transform.position.x, 2, global.CardSelectCardMob.transform.position.z), null, 0);
                     yield return new WaitForSeconds(1.8f);
-                    global.CardSelectCardMob.ReceiverAttackTrigger(Card.Base.Power, false);
+                    // The card waits for its hit to land, so a Villager struck by it still finds
+                    // it as the last spell; once destroyed, no later hit does.
+                    yield return global.CardSelectCardMob.StartCoroutine(global.CardSelectCardMob.ReceiverAttack(Card.Base.Power, false));
                 }
                 else
                 {

@@ -45,11 +45,10 @@ public class PassifsMob : MonoBehaviour
                 }
                 else
                 {
-                    // The transformation happens only when the last spell played was Thunder; the
-                    // new health is raised by that spell's power minus the new armor total. The
-                    // spell card is already destroyed when its hit lands, so the reference is
-                    // checked as a plain object rather than with Unity's null.
-                    if ((object)global.LastCardSelectCardSpellBasic != null && global.LastCardSelectCardSpellBasic.Base.TypeSpell == AllSpellBasic.Thunder)
+                    // The transformation happens only on a Thunder's own hit, as the card is
+                    // destroyed once that hit has landed; the new health is raised by that spell's
+                    // power minus the new armor total.
+                    if (global.LastCardSelectCardSpellBasic != null && global.LastCardSelectCardSpellBasic.Base.TypeSpell == AllSpellBasic.Thunder)
                     {
                         // The upgrade asset is instantiated so the changes made to this creature's
                         // stats do not touch the shared asset.
@@ -121,6 +120,9 @@ public class PassifsMob : MonoBehaviour
                 if(global.CardSelectCardMob != MyScript)
                 {
                     global.CardSelectCardMob.ReceiverAttackTrigger(MyScript.Base.AttackTotal, false);
+                    // The hit back leaves this creature as the one attacked, which the attacker's
+                    // own passive (the Blaze) reads afterwards.
+                    global.CardSelectAttacked = MyScript;
                 }
                 break;
             case AllMob.ElderGuardian:

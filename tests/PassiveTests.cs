@@ -58,6 +58,11 @@ public class PassiveTests : TableTest
         Click(villager.gameObject, "MenuActif");
         Run("wait 0.3");
         Assert.Equal(hand + 1, Deck(1).CardInHand.Count);
+        var other = Place(1, "Villager", 1);
+        EndTurn();
+        Attack(Place(2, "Golem", 0), other.gameObject);
+        Assert.Equal("VILLAGER", other.Base.NameText);
+        Assert.Equal(0, other.Base.HealthValue);
     }
 
     [Fact]
@@ -84,21 +89,43 @@ public class PassiveTests : TableTest
         StartGame();
         EndTurn();
         var golem = Place(2, "Golem", 0);
+        var guardian = Place(2, "Guardian", 1);
         EndTurn();
+        Attack(Place(1, "Strider", 1), Deck(2).gameObject);
         Attack(Place(1, "Blaze", 0), golem.gameObject);
         Assert.Equal(2, golem.FireTime);
         Assert.True(golem.PartFire.isPlaying);
+        Assert.Equal(0, Deck(2).FireTime);
+        var blaze = Place(1, "Blaze", 2);
+        Attack(blaze, guardian.gameObject);
+        Assert.Equal(2, guardian.FireTime);
+        Assert.Equal(0, blaze.FireTime);
         EndTurn();
         Assert.Equal(1, golem.FireTime);
         Assert.Equal(7, golem.Base.HealthValue);
     }
 
     [Fact]
-    public void StriderDunkeyAndSnowGolemDrawWhenPlacedAndTheElderGuardianDisablesEquipment()
+    public void TheElderGuardianTurnsTheEnemyEquipmentOffForThreeTurns()
     {
         StartGame();
+        EndTurn();
+        var zombie = Place(2, "Zombie", 0);
+        Equip(2, "Epee", 0);
+        Assert.Equal("4", zombie.AttackUI.text);
+        EndTurn();
         Place(1, "ElderGuardian", 3);
-        Assert.Equal(3, Board(2).EquipmentDisabledTimer);
+        Assert.Equal("2", zombie.AttackUI.text);
+        EndTurn(); EndTurn();
+        Assert.Equal(2, zombie.Base.AttackTotal);
+        EndTurn();
+        Assert.Equal("4", zombie.AttackUI.text);
+    }
+
+    [Fact]
+    public void StriderDunkeyAndSnowGolemDrawWhenPlaced()
+    {
+        StartGame();
         int hand = Deck(1).CardInHand.Count;
         Place(1, "Strider", 0);
         Assert.Equal(hand + 1, Deck(1).CardInHand.Count);

@@ -14,6 +14,7 @@ namespace UnityEngine
             public MonoBehaviour owner;
             public IEnumerator steps;
             public double resumeAt;
+            public readonly Coroutine handle = new Coroutine();
         }
 
         public const float FrameTime = 0.02f;
@@ -92,7 +93,7 @@ namespace UnityEngine
             foreach (var r in routines.ToList())
             {
                 if (!r.owner) routines.Remove(r);
-                else if (time + 1e-6 >= r.resumeAt) Step(r);
+                else if (time + 1e-6 >= r.resumeAt && !(r.steps.Current is Coroutine c && !c.done)) Step(r);
             }
             foreach (var d in doomed.ToList())
             {
@@ -151,7 +152,7 @@ namespace UnityEngine
             var r = new Routine { owner = owner, steps = steps };
             routines.Add(r);
             Step(r);
-            return new Coroutine();
+            return r.handle;
         }
 
         static IEnumerable<Component> Live() => scripts.Where(c => !c.destroyed && !c.gameObject.IsPrefab).ToList();
@@ -169,13 +170,15 @@ namespace UnityEngine
             catch (Exception e) { Report(e); }
         }
 
-        // Runs a coroutine up to its next yield: null waits a frame, WaitForSeconds waits simulated time.
+        // Runs a coroutine up to its next yield: null waits a frame, WaitForSeconds waits simulated time,
+        // a Coroutine waits until that one has finished.
         static void Step(Routine r)
         {
             try
             {
                 if (!r.steps.MoveNext())
                 {
+                    r.handle.done = true;
                     routines.Remove(r);
                     return;
                 }

@@ -137,7 +137,8 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
     }
 
-    public class Coroutine { }
+    /// <summary>A coroutine that another one can yield, to wait until it has finished.</summary>
+    public class Coroutine { internal bool done; }
 
     public class WaitForSeconds
     {
