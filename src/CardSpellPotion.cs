@@ -434,16 +434,20 @@ public class CardSpellPotion : MonoBehaviour
                         //Type of object Target
                         if (TargetPlayer == false)
                         {
+                            // The splash is laid out on the board of the creature aimed at,
+                            // whichever side it stands on.
+                            Board MyBoard = global.CardSelectCardMob.MyBoard;
 
                             //AVEC POSITION
                             switch (Base.EffectPotion)
                             {
                                 case AllEffectPotion.Regeneration:
                                     // Splash pattern used in every case below. It hits the chosen
-                                    // slot and its neighbours on this board, plus the mirrored
-                                    // slot on the enemy board, because that board's index runs the
-                                    // other way. Slot 0 hits own 0 and 1 and enemy 4. Slot 4 hits
-                                    // own 4 and 3 and enemy 0. Slot 2 hits own 1 to 3 and enemy 2.
+                                    // slot and its neighbours on the target's board, plus the
+                                    // mirrored slot on the board facing it, because that board's
+                                    // index runs the other way. Slot 0 hits 0 and 1 and facing 4.
+                                    // Slot 4 hits 4 and 3 and facing 0. Slot 2 hits 1 to 3 and
+                                    // facing 2.
                                     if (SetSplahGO.activeSelf == true)
                                     {
                                         if (global.CardSelectCardMob.BoardPosition == 0)

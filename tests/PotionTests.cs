@@ -142,6 +142,9 @@ public class PotionTests : TableTest
         Drink(1, "Regeneration", mine[4].gameObject, "SetSplash");
         Assert.Equal(new[] { 0, 0, 0, 2, 2 }, mine.Select(m => m.RegenerationTime));
         Assert.Equal(new[] { 2, 0, 0, 0, 0 }, enemies.Select(m => m.RegenerationTime));
+        Drink(1, "Feu", enemies[1].gameObject, "SetSplash");
+        Assert.Equal(new[] { 2, 2, 2, 0, 0 }, enemies.Select(m => m.FireTime));
+        Assert.Equal(new[] { 0, 0, 0, 2, 0 }, mine.Select(m => m.FireTime));
     }
 
     [Fact]
