@@ -108,6 +108,12 @@ public class CardTerrain : MonoBehaviour
         IsSelectedGameObject.SetActive(false);
         MyManager.canEndTurn = true;
         MyDeck.EnemyDeck.CanPlayACard = true;
+
+        if (DescriptionOn)
+        {
+            StartCoroutine(ReplaceCardAnimation());
+        }
+
         global.CardSelectType = 0;
     }
     

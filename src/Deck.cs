@@ -199,9 +199,9 @@ public class Deck : MonoBehaviour
         CanPlayACard = false;
         TheManager.canEndTurn = false;
 
-        // The winner is reported according to whose turn it is when the game ends, not according
-        // to which deck ran out.
-        if (TheManager.Decks[0].MyTurn)
+        // This deck lost (no health or no card left), so the other player is named the winner,
+        // whoever's turn it is.
+        if (OwnerDeck == 2)
         {
             namePlayer.text = "Player 1";
         }

@@ -91,7 +91,7 @@ public class GameTests : TableTest
         Assert.Empty(Deck(2).CardInDeck);
         EndTurn();
         Assert.True(Deck(2).EndGame.activeSelf);
-        Assert.Equal("Player 2", Deck(2).namePlayer.text);
+        Assert.Equal("Player 1", Deck(2).namePlayer.text);
         Assert.False(Manager.canEndTurn);
     }
 
@@ -207,6 +207,15 @@ public class GameTests : TableTest
         Assert.Equal(home.y, golem.transform.position.y, 0.01f);
         Assert.Null(golem.NameUI.text);
         Assert.False(golem.PoisonUI.activeSelf);
+        Assert.True(Manager.canEndTurn && Deck(1).CanPlayACard);
+        var nether = PlaceTerrain(1, "Nether").GetComponent<CardTerrain>();
+        home = nether.transform.position;
+        Click(nether.gameObject, "SelectCard");
+        Run("wait 1");
+        Assert.Equal("NETHER", nether.NameUI.text);
+        Assert.Equal(5.5f, nether.transform.position.y, 0.1f);
+        Run("key Mouse1", "wait 1.1");
+        Assert.Equal(home.y, nether.transform.position.y, 0.01f);
         Assert.True(Manager.canEndTurn && Deck(1).CanPlayACard);
     }
 
