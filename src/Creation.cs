@@ -327,10 +327,12 @@ public class Creation : MonoBehaviour
         {
             string[] stringCreation = line.Split(new char[] {','});
             deckinfos.Add(stringCreation[0]);
-            // Overwritten on every line, so the count shown comes from the last deck in the file,
-            // not the selected one.
-            nbCardInDeck = int.Parse(stringCreation[1]);
-            nbCardInDeckUI.text = stringCreation[1];
+            // Only the selected deck's line gives the count shown.
+            if (deckinfos.Count - 1 == deckSelect)
+            {
+                nbCardInDeck = int.Parse(stringCreation[1]);
+                nbCardInDeckUI.text = stringCreation[1];
+            }
         }
 
         allDecks.AddOptions(deckinfos);

@@ -87,6 +87,9 @@ public class DeckScreenTests : GameTest
         Run("allDecks value 0");
         Assert.Empty(Rows());
         Assert.Equal("2", Owned(zombie));
+        // The screen's start reads the list with the first deck selected.
+        Get<Creation>().LoadChoixDecks(0);
+        Assert.Equal("0", Get<Creation>().nbCardInDeckUI.text);
         Run("allDecks value 1");
         Assert.Equal(new[] { "Zombie,2", "Villager,1" }, Rows());
         Assert.Equal("0", Owned(zombie));
