@@ -87,6 +87,7 @@ public static class Assets
             spell.Speed = flying ? 5 : 0;
             spell.ShouldDestroyOnHit = true;
             spell.rg.constraints = RigidbodyConstraints.FreezeAll;
+            spell.gameObject.AddComponent<Renderer>().material = spell.theMat;
         }
         foreach (var card in new[] { "CardMob", "CardEquipementStat", "CardEquipementAction", "CardSpellBasic", "CardSpellPotion", "CardTerrain" })
             Prefabs[card].tag = "CardInHand";

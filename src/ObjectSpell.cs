@@ -27,6 +27,10 @@ public class ObjectSpell : MonoBehaviour
     private void Start()
     {
         speedTransition = 1;
+        // Each spell fades its own copy of the material, so two spells alive at once keep their
+        // own values.
+        theMat = new Material(theMat);
+        GetComponent<Renderer>().material = theMat;
         StartCoroutine(StartSpell());
     }
 

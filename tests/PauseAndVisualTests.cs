@@ -101,5 +101,9 @@ public class PauseAndVisualTests : TableTest
         Vector3 toward = test.Target.position - visual.position;
         Vector3 f = visual.forward;
         Assert.True((f.x * toward.x + f.y * toward.y + f.z * toward.z) / toward.magnitude > 0.99f);
+        // A second spell fades in on its own material while the first stays faded in.
+        Run("wait 0.4", "key Space", "wait 0.02");
+        Assert.True(visual.GetComponent<ObjectSpell>().theMat.GetFloat("Vector1_c0568d88b4974566ae6c06b9ccfdb78f") < 0.5f);
+        Assert.True(Visual("ObjectSpellFlying(Clone)").theMat.GetFloat("Vector1_c0568d88b4974566ae6c06b9ccfdb78f") > 0.5f);
     }
 }

@@ -84,8 +84,17 @@ namespace UnityEngine
     {
         readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 
+        public Material() { }
+        public Material(Material source) { name = source.name; floats = new Dictionary<string, float>(source.floats); }
+
         public void SetFloat(string name, float value) => floats[name] = value;
         public float GetFloat(string name) => floats.TryGetValue(name, out float v) ? v : 0;
+    }
+
+    // Nothing is drawn: a renderer only holds the material it would draw with.
+    public class Renderer : Component
+    {
+        public Material material;
     }
 
     public class ParticleSystem : Component
