@@ -272,9 +272,9 @@ public class Board : MonoBehaviour
                             if (global.CardSelectCardEquipementAction.GetComponent<CardEquipementAction>() != null)
                             {
                                 CardEquipementAction BaseAction = global.CardSelectCardEquipementAction.GetComponent<CardEquipementAction>();
-                                // The activation cost is checked against the Gigots held before
-                                // this card's own placement cost is subtracted below.
-                                if (BaseAction.Base.CostActivation > this.MyDeck.GigotsTotal || !BaseAction.Base.CanBeActivate)
+                                // The activation cost is checked against the Gigots left once
+                                // this card's own placement cost, subtracted below, is paid.
+                                if (BaseAction.Base.CostActivation > this.MyDeck.GigotsTotal - BaseAction.Base.CoutValue || !BaseAction.Base.CanBeActivate)
                                 {
                                     global.CardSelectCardEquipementAction.CanBePlayedGameObject.SetActive(false);
                                 }
