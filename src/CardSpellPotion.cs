@@ -787,6 +787,7 @@ public class CardSpellPotion : MonoBehaviour
                                                     {
                                                         TargetMob.AttackUI.text = TargetMob.Base.AttackTotal.ToString();
                                                     }
+                                                    TargetMob.UpdateEffects();
                                                 }
                                             }
                                             //Enemy
