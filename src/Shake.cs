@@ -9,6 +9,7 @@ using UnityEngine;
 public class Shake : MonoBehaviour
 {
     Vector3 startPosition;
+    int shakes;
 
     public void ShakingTrigger(float dmgCard)
     {
@@ -16,9 +17,12 @@ public class Shake : MonoBehaviour
     }
     IEnumerator Shaking(float dmgsCard)
     {
-        // The rest position is read at each start, so overlapping calls can capture a shaken
-        // position and leave the object offset.
-        startPosition = this.transform.position;
+        // The rest position is read only when no other shake is running, so an overlapping call
+        // keeps it instead of capturing a shaken position.
+        if (shakes++ == 0)
+        {
+            startPosition = this.transform.position;
+        }
         float elapsedTime = 0.0f;
 
         while (elapsedTime < 0.3f)
@@ -30,6 +34,7 @@ public class Shake : MonoBehaviour
             yield return null;
         }
 
+        shakes--;
         this.transform.position = startPosition;
     }
 
